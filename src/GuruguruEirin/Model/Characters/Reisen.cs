@@ -1,0 +1,26 @@
+namespace GuruguruEirin.Model.Characters
+{
+    public class Reisen : BaseObject
+    {
+        /// <summary>
+        /// 内部で使うステータス
+        /// </summary>
+        public int substatus;
+
+        public Reisen()
+        {
+           
+        }
+
+        public override void Remove()
+        {
+        }
+
+       
+        public override void Update()
+        {
+            base.Update();
+            this.OnMoved(this);
+        }
+    }
+}
