@@ -1,0 +1,148 @@
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+using SilverlightStandIn;
+using Xunit;
+
+namespace GuruguruEirin.Tests
+{
+    public class RoundTests
+    {
+        // Above, right, below and left of Eirin at (240, 240).
+        private static readonly Point[] Checkpoints = { new Point(240, 100), new Point(400, 240), new Point(240, 400), new Point(100, 240) };
+
+        private static void MoveTo(Point p)
+        {
+            Plugin.MoveMouse(p.X, p.Y);
+            Plugin.RunFrame();
+        }
+
+        // Circles Eirin one checkpoint a frame; returns the frames run.
+        private static int Circle(int laps)
+        {
+            for (int i = 0; i < laps * 4; i++)
+            {
+                MoveTo(Checkpoints[i % 4]);
+            }
+            return laps * 4;
+        }
+
+        // From Title: 60 start frames, the laps, the rest of the minute and 60 frames to GameOver.
+        private static void PlayRound(int laps)
+        {
+            Plugin.Click("StartButton");
+            Plugin.RunFrames(60);
+            Plugin.RunFrames(3660 - Circle(laps));
+        }
+
+        private static int Sounds()
+        {
+            return ((Canvas)Plugin.Find("LayoutRoot")).Children.OfType<MediaElement>().Count();
+        }
+
+        [Fact]
+        public void ARoundScoresLapsInOrderAndEndsOnGameOver()
+        {
+            Game.StoreHighScore("60");
+            Game.Start();
+            Assert.True(Plugin.Click("StartButton"));
+            Assert.IsType<GameScreen>(Plugin.Page);
+            Plugin.RunFrames(60);
+            string time = Game.Text("TimeText");
+
+            MoveTo(Checkpoints[0]);
+            Assert.NotEqual(time, Game.Text("TimeText"));
+            Assert.Equal(1, Sounds());
+            Assert.NotNull(Plugin.Find("ImageArm1"));
+            Assert.Null(Plugin.Find("ImageArm2"));
+            Assert.Equal(360, ((RotateTransform)Plugin.Find("ImageEirin").RenderTransform).Angle, 6);
+            MoveTo(Checkpoints[1]);
+            Assert.Equal(0, Sounds());
+            Assert.NotNull(Plugin.Find("ImageArm2"));
+            Assert.Equal(90, ((RotateTransform)Plugin.Find("ImageEirin").RenderTransform).Angle, 6);
+            MoveTo(Checkpoints[2]);
+            Assert.Equal(1, Sounds());
+            Assert.NotNull(Plugin.Find("ImageArm3"));
+            MoveTo(Checkpoints[3]);
+            Assert.Equal("1", Game.Text("ScoreText"));
+            Assert.NotNull(Plugin.Find("ImageArm2"));
+
+            // Skipping the right box leaves the lap unfinished.
+            MoveTo(Checkpoints[0]);
+            MoveTo(Checkpoints[2]);
+            MoveTo(Checkpoints[3]);
+            MoveTo(Checkpoints[0]);
+            Assert.Equal("1", Game.Text("ScoreText"));
+
+            Plugin.RunFrames(3660 - 8 - 1);
+            Assert.IsType<GameScreen>(Plugin.Page);
+            Assert.Equal("0:00.00", Game.Text("TimeText"));
+            Plugin.RunFrame();
+            Assert.IsType<GameOver>(Plugin.Page);
+            Assert.Equal("1", Game.Text("ScoreText"));
+            Assert.Empty(Plugin.Scripts);
+        }
+
+        [Fact]
+        public void OnlyABetterScoreIsKeptAndOffered()
+        {
+            Game.StoreHighScore("2");
+            Game.Start();
+            PlayRound(3);
+            Assert.Equal("3", Game.Text("TextBlockScore"));
+            Assert.NotNull(Plugin.Find("BtnSubmit"));
+            Assert.NotNull(Plugin.Find("GameOver01Image"));
+            Plugin.Click("BtnToTitle");
+            Assert.Equal("3", Game.Text("TextBlockHighScore"));
+
+            Game.Start();
+            Assert.Equal("3", Game.Text("TextBlockHighScore"));
+            PlayRound(2);
+            Assert.Equal("2", Game.Text("ScoreText"));
+            Assert.Null(Plugin.Find("HighScoreControl"));
+            Game.Start();
+            Assert.Equal("3", Game.Text("TextBlockHighScore"));
+        }
+
+        [Fact]
+        public void FiveHundredHidesTheContinuePictureAndStoredSeparatorsParse()
+        {
+            Game.StoreHighScore("1,234");
+            Game.Start();
+            PlayRound(500);
+            Assert.Equal("500", Game.Text("ScoreText"));
+            Assert.Null(Plugin.Find("GameOver01Image"));
+            Assert.NotNull(Plugin.Find("GameOver02Image"));
+            Assert.Null(Plugin.Find("HighScoreControl"));
+            Assert.Empty(Plugin.Scripts);
+        }
+
+        [Fact]
+        public void GameOverGoesBackToTitleByButtonOrClick()
+        {
+            Game.StoreHighScore("60");
+            Game.Start();
+            PlayRound(0);
+            Assert.True(Plugin.Click("BtnToTitle"));
+            Assert.IsType<Title>(Plugin.Page);
+            PlayRound(0);
+            Plugin.PressMouse(10, 10);
+            Assert.IsType<Title>(Plugin.Page);
+        }
+
+        [Fact]
+        public void AnErrorInAFrameIsHandledAndReportedToThePage()
+        {
+            Game.StoreHighScore("not a number");
+            Game.Start();
+            PlayRound(0);
+            Assert.IsType<GameScreen>(Plugin.Page);
+            Assert.Empty(Plugin.Scripts);
+            Plugin.RunFrame();
+            Assert.Single(Plugin.Scripts);
+            Assert.Contains("Unhandled Error", Plugin.Scripts[0]);
+            Assert.Contains("'not a number'", Plugin.Scripts[0]);
+        }
+    }
+}
