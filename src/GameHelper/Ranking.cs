@@ -83,6 +83,8 @@ namespace GameHelper
         /// </summary>
         public Ranking()
         {
+            // cginame is relative to the address the app was loaded from.
+            client.BaseAddress = Application.Current.Host.Source.ToString();
             // 初回クエリーを呼び出すAsync呼び出しの登録。
             client.UploadStringCompleted
                 += new UploadStringCompletedEventHandler(client_UploadStringCompleted);
