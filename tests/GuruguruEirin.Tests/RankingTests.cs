@@ -49,14 +49,7 @@ namespace GuruguruEirin.Tests
         {
             Game.StoreHighScore("0");
             Game.Start(address + "ClientBin/GuruguruEirin.xap");
-            Plugin.Click("StartButton");
-            Plugin.RunFrames(60);
-            foreach (var p in new[] { new[] { 240, 100 }, new[] { 400, 240 }, new[] { 240, 400 }, new[] { 100, 240 } })
-            {
-                Plugin.MoveMouse(p[0], p[1]);
-                Plugin.RunFrame();
-            }
-            Plugin.RunFrames(3660 - 4);
+            Game.PlayRound(1);
             Assert.IsType<GameOver>(Plugin.Page);
         }
 

@@ -9,33 +9,6 @@ namespace GuruguruEirin.Tests
 {
     public class RoundTests
     {
-        // Above, right, below and left of Eirin at (240, 240).
-        private static readonly Point[] Checkpoints = { new Point(240, 100), new Point(400, 240), new Point(240, 400), new Point(100, 240) };
-
-        private static void MoveTo(Point p)
-        {
-            Plugin.MoveMouse(p.X, p.Y);
-            Plugin.RunFrame();
-        }
-
-        // Circles Eirin one checkpoint a frame; returns the frames run.
-        private static int Circle(int laps)
-        {
-            for (int i = 0; i < laps * 4; i++)
-            {
-                MoveTo(Checkpoints[i % 4]);
-            }
-            return laps * 4;
-        }
-
-        // From Title: 60 start frames, the laps, the rest of the minute and 60 frames to GameOver.
-        private static void PlayRound(int laps)
-        {
-            Plugin.Click("StartButton");
-            Plugin.RunFrames(60);
-            Plugin.RunFrames(3660 - Circle(laps));
-        }
-
         private static int Sounds()
         {
             return ((Canvas)Plugin.Find("LayoutRoot")).Children.OfType<MediaElement>().Count();
@@ -51,28 +24,28 @@ namespace GuruguruEirin.Tests
             Plugin.RunFrames(60);
             string time = Game.Text("TimeText");
 
-            MoveTo(Checkpoints[0]);
+            Game.MoveTo(Game.Checkpoints[0]);
             Assert.NotEqual(time, Game.Text("TimeText"));
             Assert.Equal(1, Sounds());
             Assert.NotNull(Plugin.Find("ImageArm1"));
             Assert.Null(Plugin.Find("ImageArm2"));
             Assert.Equal(360, ((RotateTransform)Plugin.Find("ImageEirin").RenderTransform).Angle, 6);
-            MoveTo(Checkpoints[1]);
+            Game.MoveTo(Game.Checkpoints[1]);
             Assert.Equal(0, Sounds());
             Assert.NotNull(Plugin.Find("ImageArm2"));
             Assert.Equal(90, ((RotateTransform)Plugin.Find("ImageEirin").RenderTransform).Angle, 6);
-            MoveTo(Checkpoints[2]);
+            Game.MoveTo(Game.Checkpoints[2]);
             Assert.Equal(1, Sounds());
             Assert.NotNull(Plugin.Find("ImageArm3"));
-            MoveTo(Checkpoints[3]);
+            Game.MoveTo(Game.Checkpoints[3]);
             Assert.Equal("1", Game.Text("ScoreText"));
             Assert.NotNull(Plugin.Find("ImageArm2"));
 
             // Skipping the right box leaves the lap unfinished.
-            MoveTo(Checkpoints[0]);
-            MoveTo(Checkpoints[2]);
-            MoveTo(Checkpoints[3]);
-            MoveTo(Checkpoints[0]);
+            Game.MoveTo(Game.Checkpoints[0]);
+            Game.MoveTo(Game.Checkpoints[2]);
+            Game.MoveTo(Game.Checkpoints[3]);
+            Game.MoveTo(Game.Checkpoints[0]);
             Assert.Equal("1", Game.Text("ScoreText"));
 
             Plugin.RunFrames(3660 - 8 - 1);
@@ -89,7 +62,7 @@ namespace GuruguruEirin.Tests
         {
             Game.StoreHighScore("2");
             Game.Start();
-            PlayRound(3);
+            Game.PlayRound(3);
             Assert.Equal("3", Game.Text("TextBlockScore"));
             Assert.NotNull(Plugin.Find("BtnSubmit"));
             Assert.NotNull(Plugin.Find("GameOver01Image"));
@@ -98,7 +71,7 @@ namespace GuruguruEirin.Tests
 
             Game.Start();
             Assert.Equal("3", Game.Text("TextBlockHighScore"));
-            PlayRound(2);
+            Game.PlayRound(2);
             Assert.Equal("2", Game.Text("ScoreText"));
             Assert.Null(Plugin.Find("HighScoreControl"));
             Game.Start();
@@ -110,7 +83,7 @@ namespace GuruguruEirin.Tests
         {
             Game.StoreHighScore("1,234");
             Game.Start();
-            PlayRound(500);
+            Game.PlayRound(500);
             Assert.Equal("500", Game.Text("ScoreText"));
             Assert.Null(Plugin.Find("GameOver01Image"));
             Assert.NotNull(Plugin.Find("GameOver02Image"));
@@ -123,10 +96,10 @@ namespace GuruguruEirin.Tests
         {
             Game.StoreHighScore("60");
             Game.Start();
-            PlayRound(0);
+            Game.PlayRound(0);
             Assert.True(Plugin.Click("BtnToTitle"));
             Assert.IsType<Title>(Plugin.Page);
-            PlayRound(0);
+            Game.PlayRound(0);
             Plugin.PressMouse(10, 10);
             Assert.IsType<Title>(Plugin.Page);
         }
@@ -136,7 +109,7 @@ namespace GuruguruEirin.Tests
         {
             Game.StoreHighScore("not a number");
             Game.Start();
-            PlayRound(0);
+            Game.PlayRound(0);
             Assert.IsType<GameScreen>(Plugin.Page);
             Assert.Empty(Plugin.Scripts);
             Plugin.RunFrame();
