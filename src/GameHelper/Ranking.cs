@@ -111,9 +111,10 @@ namespace GameHelper
         public void PostScore(string name, string score)
         {
             // スコア名前送信cgiのPOSTデータ文字列を作る
-            string getStr = string.Format("name={0}&score={1}&mode=regist&hoge=YOUR_RANKING_KEY", name, score);
+            string getStr = string.Format("name={0}&score={1}&mode=regist&hoge=YOUR_RANKING_KEY", Uri.EscapeDataString(name), score);
 
             // cgi送信
+            IsPosting = true;
             client.UploadStringAsync(new Uri(cginame, UriKind.Relative), "POST", getStr);
         }
 
@@ -122,6 +123,12 @@ namespace GameHelper
         /// </summary>
         public void GetScore()
         {
+            // WebClient takes one request at a time, so a second while one is pending is skipped.
+            if (IsPosting)
+            {
+                return;
+            }
+            IsPosting = true;
             string getStr = string.Format("hoge=YOUR_RANKING_KEY");
             client.UploadStringAsync(new Uri(cginame, UriKind.Relative), "POST", getStr);
         }
@@ -185,6 +192,10 @@ namespace GameHelper
                                    host = (string)bbs_response.Attribute("host"),
                                };
                     OnReceive(data.ToList());
+                }
+                else if (results.Count() == 0)
+                {
+                    OnError("no result");
                 }
                 else if (results[0].resultcode != "OK")
                 {

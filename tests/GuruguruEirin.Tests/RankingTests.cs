@@ -78,11 +78,11 @@ namespace GuruguruEirin.Tests
             GameOverWithNewHighScore();
             Assert.True(Plugin.Click("BtnSubmit"));
             Assert.Equal(new[] { "Input your name." }, Plugin.Messages);
-            Plugin.Type("TextName", "Alice");
+            Plugin.Type("TextName", "Tom & Jerry");
             Assert.True(Plugin.Click("BtnSubmit"));
             Assert.False(Plugin.Click("BtnSubmit"));
             WaitFor(() => Rows() != null);
-            Assert.Equal(new[] { "1 12,345 Bob", "2 1 Alice" }, Rows().Select(r => r.Rank + " " + r.Score + " " + r.Name));
+            Assert.Equal(new[] { "1 12,345 Bob", "2 1 Tom & Jerry" }, Rows().Select(r => r.Rank + " " + r.Score + " " + r.Name));
             Assert.Null(Plugin.Find("BtnSubmit"));
             Assert.Single(Plugin.Messages);
             Assert.True(Plugin.Click("ButtonClose"));
@@ -96,23 +96,35 @@ namespace GuruguruEirin.Tests
             Register("name=Carol&score=1234&mode=regist&hoge=x");
             Game.Start(address + "ClientBin/GuruguruEirin.xap");
             Assert.True(Plugin.Click("HighScoreButton"));
+            // A second click while the first request is pending is no error.
+            Assert.True(Plugin.Click("HighScoreButton"));
             WaitFor(() => Rows() != null);
             Assert.Equal(new[] { "1 1,234 Carol", "2 7 Bob" }, Rows().Select(r => r.Rank + " " + r.Score + " " + r.Name));
+            Assert.Empty(Plugin.Scripts);
         }
 
         [Fact]
         public void AFailedPostShowsWhyAndEnablesSubmitAgain()
         {
             GameOverWithNewHighScore();
-            // The name is sent as it is, so "&" leaves the name field empty and the server refuses it.
-            Plugin.Type("TextName", "&");
-            Plugin.Click("BtnSubmit");
-            WaitFor(() => Plugin.Messages.Count == 1);
+            server.Stop();
+            // A server at the same address that refuses the entry.
+            using (var refusing = new HttpListener())
+            {
+                refusing.Prefixes.Add(address);
+                refusing.Start();
+                var request = refusing.GetContextAsync();
+                Plugin.Type("TextName", "Alice");
+                Plugin.Click("BtnSubmit");
+                WaitFor(() => request.IsCompleted);
+                byte[] answer = Encoding.UTF8.GetBytes("<response><result>NO_NAME</result></response>");
+                request.Result.Response.OutputStream.Write(answer, 0, answer.Length);
+                request.Result.Response.Close();
+                WaitFor(() => Plugin.Messages.Count == 1);
+            }
             Assert.Equal("NO_NAME", Plugin.Messages[0]);
             Assert.Null(Rows());
 
-            server.Stop();
-            Plugin.Type("TextName", "Alice");
             Assert.True(Plugin.Click("BtnSubmit"));
             WaitFor(() => Plugin.Messages.Count == 2);
             Assert.Contains("WebException", Plugin.Messages[1]);
