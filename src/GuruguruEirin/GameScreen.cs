@@ -258,11 +258,11 @@ namespace GuruguruEirin
                     GameOver gameover = new GameOver(pageswitcher);
                     gameover.Score = score;
                     uint result_score = (uint)score;
-                    // The stored high score is written with thousands separators, so it is parsed
-                    // with AllowThousands; a stored value that is not a number makes Parse throw
-                    // here.
+                    // The stored high score is written with invariant thousands separators, so it
+                    // is parsed with AllowThousands in the invariant culture; a stored value that is
+                    // not a number makes Parse throw here.
                     uint highest_score = uint.Parse(GuruguruEirin.HighScore._highestScore
-                        , System.Globalization.NumberStyles.AllowThousands);
+                        , System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture);
                     if (result_score > highest_score)
                     {
                         // Saved in the same "N0" invariant format that the parse above accepts.
@@ -366,11 +366,16 @@ namespace GuruguruEirin
                     se = SoundRin;
                     break;
             }
-            // Each sound gets its own MediaElement, so sounds can overlap; it is taken out of the
-            // tree when playback ends.
+            // Each sound gets its own MediaElement and its own copy of the sound read from the
+            // start, so sounds can repeat and overlap; it is taken out of the tree when playback
+            // ends.
+            MemoryStream copy = new MemoryStream();
+            se.Position = 0;
+            se.CopyTo(copy);
+            copy.Position = 0;
             MediaElement mediaElement = new MediaElement();
             mediaElement.Volume = 0.3;
-            mediaElement.SetSource(se);
+            mediaElement.SetSource(copy);
             mediaElement.MediaEnded += new RoutedEventHandler(me_MediaEnded);
             LayoutRoot.Children.Add(mediaElement);
             mediaElement.MediaFailed += new EventHandler<ExceptionRoutedEventArgs>(me_MediaFailed);

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -83,7 +84,17 @@ namespace GuruguruEirin.Tests
         {
             Game.StoreHighScore("1,234");
             Game.Start();
-            Game.PlayRound(500);
+            // The stored separators parse the same where the locale groups digits with a dot.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Game.PlayRound(500);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
             Assert.Equal("500", Game.Text("ScoreText"));
             Assert.Null(Plugin.Find("GameOver01Image"));
             Assert.NotNull(Plugin.Find("GameOver02Image"));

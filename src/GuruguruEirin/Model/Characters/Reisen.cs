@@ -19,8 +19,8 @@ namespace GuruguruEirin.Model.Characters
        
         public override void Update()
         {
+            // base.Update raises Moved.
             base.Update();
-            this.OnMoved(this);
         }
     }
 }
