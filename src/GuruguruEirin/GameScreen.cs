@@ -96,13 +96,13 @@ namespace GuruguruEirin
             Reisen = new Reisen();
             Reisen.position.X = 0;
             Reisen.position.Y = 0;
-            GuruguruEirin.Sprite.Characters.Reisen misc = new GuruguruEirin.Sprite.Characters.Reisen(Reisen);
-            AddCharacter(misc);
+            GuruguruEirin.Sprite.Characters.Reisen reisenSprite = new GuruguruEirin.Sprite.Characters.Reisen(Reisen);
+            AddCharacter(reisenSprite);
 
             Eirin = new Eirin();
             Eirin.position = new Point(240, 240);
-            GuruguruEirin.Sprite.Characters.Eirin misc2 = new GuruguruEirin.Sprite.Characters.Eirin(Eirin);
-            AddCharacter(misc2);
+            GuruguruEirin.Sprite.Characters.Eirin eirinSprite = new GuruguruEirin.Sprite.Characters.Eirin(Eirin);
+            AddCharacter(eirinSprite);
             StartStoryBoard.Begin();
             // Four checkpoint boxes around Eirin's position, in lap order: above, right, below,
             // left (offsets from the owner's centre, each 200 long and 60 wide).
@@ -134,7 +134,7 @@ namespace GuruguruEirin
             status = Status.Start;
         }
 
-        private void ToBeGamimg()
+        private void ToBeGaming()
         {
             substatus = 0;
             status = Status.Gaming;
@@ -161,7 +161,7 @@ namespace GuruguruEirin
             // The mouse step since last frame is turned into its bounding box and tested only
             // against the next checkpoint, so checkpoints must be crossed in order and skipping
             // one scores nothing.
-            var b = GameHelper.Collisions.CollisionHelper.IsHit(cols[CheckPointIndex],
+            var hit = GameHelper.Collisions.CollisionHelper.IsHit(cols[CheckPointIndex],
                 new CollisionRect(null)
                 {
                     indexX = LastMousePosition.X < CurrentMousePosition.X ? LastMousePosition.X : CurrentMousePosition.X,
@@ -169,7 +169,7 @@ namespace GuruguruEirin
                     width = Math.Abs(LastMousePosition.X - CurrentMousePosition.X),
                     height = Math.Abs(LastMousePosition.Y - CurrentMousePosition.Y)
                 });
-            if (b)
+            if (hit)
             {
                 // Wrapping back to 0 means all four boxes were passed, which is one lap and one
                 // point.
@@ -289,7 +289,7 @@ namespace GuruguruEirin
                 }
 
                 substatus++;
-                if (substatus == 60) { ToBeGamimg(); }
+                if (substatus == 60) { ToBeGaming(); }
             }
             ScoreText.Text = string.Format("{0}", score.ToString("N0", System.Globalization.CultureInfo.InvariantCulture));
             // Example: time 4567 shows as 0:45.67.

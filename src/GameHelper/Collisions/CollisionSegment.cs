@@ -27,12 +27,12 @@ namespace GameHelper.Collisions
             double sin = Math.Sin(Radian);
             // The segment is centred on the owner's position, half its length to each side along
             // Radian.
-            double halfhalf = length / 2;
+            double half = length / 2;
             // Example: length 10 and Radian 0 give ends at +5 and -5 on X from the owner.
-            begin.X = positionOffset.X + cos * halfhalf;
-            begin.Y = positionOffset.Y + sin * halfhalf;
-            end.X = positionOffset.X - cos * halfhalf;
-            end.Y = positionOffset.Y - sin * halfhalf;
+            begin.X = positionOffset.X + cos * half;
+            begin.Y = positionOffset.Y + sin * half;
+            end.X = positionOffset.X - cos * half;
+            end.Y = positionOffset.Y - sin * half;
         }
     }
 }

@@ -10,21 +10,21 @@ namespace GuruguruEirin.Sprite.Characters
     public partial class Reisen : UserControl
     {
         // MainWindowに新規作成されたキャラクターを張り付ける
-        public Reisen(GuruguruEirin.Model.Characters.Reisen Reimu)
+        public Reisen(GuruguruEirin.Model.Characters.Reisen model)
         {
             InitializeComponent();
             
             // 初期化が完了したら動いたときのイベントを繋げる
-            Reimu.Moved += new EventHandler(_model_moved);
+            model.Moved += new EventHandler(_model_moved);
 
             // 座標修正
             drawPosY = 0;
             drawPosX = 0;
 
             // 同一オブジェクトの記憶
-            Reimu.usercontrol = this;
+            model.usercontrol = this;
 
-            SetProperty(Reimu);
+            SetProperty(model);
         }
 
         void _model_moved(object sender, EventArgs e)
@@ -32,10 +32,10 @@ namespace GuruguruEirin.Sprite.Characters
             SetProperty((GuruguruEirin.Model.Characters.Reisen)sender);
         }
 
-        void SetProperty(GuruguruEirin.Model.Characters.Reisen Reimu)
+        void SetProperty(GuruguruEirin.Model.Characters.Reisen model)
         {
             // 見た目
-            switch (Reimu.substatus)
+            switch (model.substatus)
             {
                 case (int)Status.NORMAL:
                     ImageArm1.Visibility = System.Windows.Visibility.Collapsed;
@@ -64,8 +64,8 @@ namespace GuruguruEirin.Sprite.Characters
             }
 
             // ポジションを移動
-            this.SetValue(Canvas.LeftProperty, Reimu.position.X + drawPosX);
-            this.SetValue(Canvas.TopProperty, Reimu.position.Y + drawPosY);
+            this.SetValue(Canvas.LeftProperty, model.position.X + drawPosX);
+            this.SetValue(Canvas.TopProperty, model.position.Y + drawPosY);
         }
 
         private double drawPosY;
