@@ -168,7 +168,7 @@ namespace GameHelper
             try
             {
                 // 受け取ったテキスト情報の整形。
-                XDocument doc = XDocument.Parse((e.Result as String));
+                XDocument doc = XDocument.Parse(e.Result);
                 // 結果の取得
                 var query = from ranking_response in doc.Descendants("result")
                             select new Result

@@ -20,7 +20,7 @@ namespace GuruguruEirin
         {
             set {
                 score = value;
-                ScoreText.Text = ScoreText.Text = String.Format("{0}", score.ToString("N0", CultureInfo.InvariantCulture));
+                ScoreText.Text = String.Format("{0}", score.ToString("N0", CultureInfo.InvariantCulture));
             }
         }
         public GameOver(FrameworkElement parent)

@@ -153,11 +153,6 @@ namespace GuruguruEirin
 
         private void Update()
         {
-            // k is the distance moved this frame and rad its direction; neither is read further
-            // down in this method.
-            double k = (LastMousePosition.X - CurrentMousePosition.X) * (LastMousePosition.X - CurrentMousePosition.X) + (LastMousePosition.Y - CurrentMousePosition.Y) * (LastMousePosition.Y - CurrentMousePosition.Y);
-            k = Math.Pow(k, 1.0 / 2);
-            double rad = Math.Atan2(LastMousePosition.Y - CurrentMousePosition.Y, LastMousePosition.X - CurrentMousePosition.X);
             // The mouse step since last frame is turned into its bounding box and tested only
             // against the next checkpoint, so checkpoints must be crossed in order and skipping
             // one scores nothing.
