@@ -104,14 +104,12 @@ namespace System.Windows
                 {
                     ((DependencyObject)element).SetValue(name == "Canvas.Left" ? Canvas.LeftProperty : Canvas.TopProperty, double.Parse(a.Value, CultureInfo.InvariantCulture));
                 }
-                else if (element.GetType().GetEvent(name) != null)
+                else if (element.GetType().GetEvent(name) is EventInfo ev)
                 {
-                    EventInfo ev = element.GetType().GetEvent(name);
                     ev.AddEventHandler(element, Delegate.CreateDelegate(ev.EventHandlerType, component, a.Value));
                 }
-                else if (SetProperties.Contains(name) && element.GetType().GetProperty(name) != null)
+                else if (SetProperties.Contains(name) && element.GetType().GetProperty(name) is PropertyInfo property)
                 {
-                    PropertyInfo property = element.GetType().GetProperty(name);
                     object value = property.PropertyType.IsEnum
                         ? Enum.Parse(property.PropertyType, a.Value)
                         : Convert.ChangeType(a.Value, property.PropertyType, CultureInfo.InvariantCulture);
